@@ -62,14 +62,14 @@ namespace NCommon
         public override bool Equals(object o)
         {
             bool vReturn;
-            CAnnotation vOther;
+            CPlayerAnnotation vOther;
             if (o == null)
             {
                 vReturn = false;
             }
             else
             {
-                vOther = o as CAnnotation;
+                vOther = o as CPlayerAnnotation;
                 if (vOther == null)
                 {
                     vReturn = false;

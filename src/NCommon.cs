@@ -36,7 +36,7 @@ namespace NCommon
         /// Copies timing and type only; iOrigSeekPos starts at 0 and iData at null, so neither is
         /// carried over.
         /// </summary>
-        public CAnnotationGraphInfo(CAnnotation a)
+        public CAnnotationGraphInfo(CPlayerAnnotation a)
         {
             iId = a.iId;
             iStartPos = a.iStartPos;
