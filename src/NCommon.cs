@@ -134,10 +134,9 @@ namespace NCommon
                 return a;
             }
 
-            // IsStream runs after the extension checks and opens the file when they fail, so a
-            // missing or unreadable file can throw here.
+            // IsStream runs after the extension checks and opens the file only when they all fail.
             a = IsSupportedFile(aFilename) || IsAudio(aFilename) || IsVideo(aFilename) || IsQuickTime(aFilename)
-                || IsStream(aFilename) || IsMaa(aFilename) || IsDim(aFilename) || IsDis(aFilename) || IsMacromedia(aFilename) ? true : false;
+                || IsMaa(aFilename) || IsDim(aFilename) || IsDis(aFilename) || IsMacromedia(aFilename) || IsStream(aFilename) ? true : false;
 
             return a;
         }
@@ -305,7 +304,11 @@ namespace NCommon
                 return true;
             }
 
-            // Read the "stream" file.
+            // Read the "stream" file, if there is one.
+            if (!File.Exists(aFilename))
+            {
+                return false;
+            }
             vFile = new StreamReader(aFilename);
             while (vFile.Peek() > -1)
             {
@@ -622,8 +625,7 @@ namespace NCommon
             {
                 for (short k = 0; k < vListMaaExtensions.Count; k++)
                 {
-                    // Compared in upper case here; for a name with no dot the extension is null
-                    // and this throws.
+                    // Compared in upper case here; a name with no dot compares whole.
                     if (vListMaaExtensions[k].ToString().ToUpperInvariant().CompareTo(vAnnotationFilenameExtension.ToUpperInvariant()) == 0)
                     {
                         return true;

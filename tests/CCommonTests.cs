@@ -24,6 +24,8 @@ namespace NCommon.Tests
             Assert.True(CCommon.IsFileSupported(vStream));
             Assert.False(CCommon.IsFileSupported(vText));
             Assert.False(CCommon.IsFileSupported(""));
+            Assert.False(CCommon.IsFileSupported("mms://host/live.xyz"));
+            Assert.True(CCommon.IsFileSupported(Path.Combine(vDir, "new.dim")));
             Directory.Delete(vDir, true);
         }
 
