@@ -127,39 +127,33 @@ namespace NCommon
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool IsFileSupported(string aFilename)
         {
-            bool a = false;
+            bool vReturn = false;
 
             if (string.IsNullOrEmpty(aFilename))
             {
-                return a;
+                return vReturn;
             }
 
             // IsStream runs after the extension checks and opens the file only when they all fail.
-            a = IsSupportedFile(aFilename) || IsAudio(aFilename) || IsVideo(aFilename) || IsQuickTime(aFilename)
-                || IsMaa(aFilename) || IsDim(aFilename) || IsDis(aFilename) || IsMacromedia(aFilename) || IsStream(aFilename) ? true : false;
+            vReturn = IsSupportedFile(aFilename) || IsAudio(aFilename) || IsVideo(aFilename) || IsQuickTime(aFilename)
+                || IsMaa(aFilename) || IsDim(aFilename) || IsDis(aFilename) || IsMacromedia(aFilename) || IsStream(aFilename);
 
-            return a;
+            return vReturn;
         }
 
         // Check if this is a supported media file among those listed in SupportedFile.dat.
         [return: MarshalAs(UnmanagedType.U1)]
         private static bool IsSupportedFile(string aFilename)
         {
-            const bool TRUE = true;
-
             string vSupportedFileListFilename;
-            string vUppercaseFilename;
-            string vExtensionFromFilename;
+            string vFilenameExtension;
+            string vSupportedExtension;
             bool vReturn;
             StreamReader vFile;
 
-            vUppercaseFilename = null;
-            vFile = null;
-            vExtensionFromFilename = null;
-
             vSupportedFileListFilename = Path.GetDirectoryName(Application.ExecutablePath) + "\\SupportedFile.dat";
 
-            vUppercaseFilename = null;
+            vFilenameExtension = null;
             vReturn = false;
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -175,27 +169,23 @@ namespace NCommon
             {
                 if (aFilename.Substring(j, 1).CompareTo(".") == 0)
                 {
-                    vUppercaseFilename = "";
+                    vFilenameExtension = "";
                 }
-                vUppercaseFilename += aFilename.Substring(j, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(j, 1).ToLowerInvariant();
             }
 
             // Open the file.
-            if (File.Exists(vSupportedFileListFilename) == TRUE)
+            if (File.Exists(vSupportedFileListFilename))
             {
                 vFile = new StreamReader(vSupportedFileListFilename);
-                vExtensionFromFilename = null;
 
                 // Loop through all record.
-                while ((vExtensionFromFilename = vFile.ReadLine()) != null && !vReturn)
+                while ((vSupportedExtension = vFile.ReadLine()) != null && !vReturn)
                 {
-                    
                     // Each line is trimmed and lowercased, so " .MOV " matches ".mov".
-                    if (vExtensionFromFilename.ToLowerInvariant().Trim().CompareTo(vUppercaseFilename) == 0)
+                    if (vSupportedExtension.ToLowerInvariant().Trim().CompareTo(vFilenameExtension) == 0)
                     {
-                        {
-                            vReturn = true;
-                        }
+                        vReturn = true;
                     }
                 }
                 vFile.Close();
@@ -210,10 +200,9 @@ namespace NCommon
         {
             ArrayList vListVideoExtensions;
             short i;
-            string vAnnotationFilenameExtension = null;
+            string vFilenameExtension = null;
 
             vListVideoExtensions = null;
-            vAnnotationFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -225,9 +214,9 @@ namespace NCommon
             {
                 if (aFilename.Substring(i, 1).CompareTo(".") == 0)
                 {
-                    vAnnotationFilenameExtension = "";
+                    vFilenameExtension = "";
                 }
-                vAnnotationFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
             }
 
             // Fill in the list (could be performed once at application start-time)
@@ -281,7 +270,7 @@ namespace NCommon
                 {
                     // Match is exact and ordinal-free string comparison on the lowercased
                     // extension.
-                    if (vListVideoExtensions[k].ToString().CompareTo(vAnnotationFilenameExtension) == 0)
+                    if (vListVideoExtensions[k].ToString().CompareTo(vFilenameExtension) == 0)
                     {
                         return true;
                     }
@@ -334,10 +323,9 @@ namespace NCommon
             ArrayList vListQuickTimeExtensions;
             short i;
 
-            string vAnnotationFilenameExtension = null;
+            string vFilenameExtension = null;
 
             vListQuickTimeExtensions = null;
-            vAnnotationFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -349,9 +337,9 @@ namespace NCommon
             {
                 if (aFilename.Substring(i, 1).CompareTo(".") == 0)
                 {
-                    vAnnotationFilenameExtension = "";
+                    vFilenameExtension = "";
                 }
-                vAnnotationFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
             }
 
             vListQuickTimeExtensions = new ArrayList();
@@ -362,7 +350,7 @@ namespace NCommon
             {
                 for (short k = 0; k < vListQuickTimeExtensions.Count; k++)
                 {
-                    if (vListQuickTimeExtensions[k].ToString().CompareTo(vAnnotationFilenameExtension) == 0)
+                    if (vListQuickTimeExtensions[k].ToString().CompareTo(vFilenameExtension) == 0)
                     {
                         return true;
                     }
@@ -378,10 +366,9 @@ namespace NCommon
         {
             short i;
             ArrayList vListMacromediaExtensions;
-            string vAnnotationFilenameExtension = null;
+            string vFilenameExtension = null;
 
             vListMacromediaExtensions = null;
-            vAnnotationFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -393,9 +380,9 @@ namespace NCommon
             {
                 if (aFilename.Substring(i, 1).CompareTo(".") == 0)
                 {
-                    vAnnotationFilenameExtension = "";
+                    vFilenameExtension = "";
                 }
-                vAnnotationFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
             }
 
             vListMacromediaExtensions = new ArrayList();
@@ -405,7 +392,7 @@ namespace NCommon
             {
                 for (short k = 0; k < vListMacromediaExtensions.Count; k++)
                 {
-                    if (vListMacromediaExtensions[k].ToString().CompareTo(vAnnotationFilenameExtension) == 0)
+                    if (vListMacromediaExtensions[k].ToString().CompareTo(vFilenameExtension) == 0)
                     {
                         return true;
                     }
@@ -423,10 +410,9 @@ namespace NCommon
             ArrayList vListAudioExtensions;
             short i;
 
-            string vAnnotationFilenameExtension = null;
+            string vFilenameExtension = null;
 
             vListAudioExtensions = null;
-            vAnnotationFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -438,9 +424,9 @@ namespace NCommon
             {
                 if (aFilename.Substring(i, 1).CompareTo(".") == 0)
                 {
-                    vAnnotationFilenameExtension = "";
+                    vFilenameExtension = "";
                 }
-                vAnnotationFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
             }
 
             // Check for audio extension.
@@ -468,7 +454,7 @@ namespace NCommon
             {
                 for (short k = 0; k < vListAudioExtensions.Count; k++)
                 {
-                    if (vListAudioExtensions[k].ToString().CompareTo(vAnnotationFilenameExtension) == 0)
+                    if (vListAudioExtensions[k].ToString().CompareTo(vFilenameExtension) == 0)
                     {
                         return true;
                     }
@@ -485,8 +471,6 @@ namespace NCommon
             // Get the extension.
             short i;
             string vFilenameExtension = null;
-
-            vFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -519,8 +503,6 @@ namespace NCommon
             short i;
             string vFilenameExtension = null;
 
-            vFilenameExtension = null;
-
             if (string.IsNullOrEmpty(aFilename))
             {
                 return false;
@@ -551,10 +533,9 @@ namespace NCommon
             ArrayList vListMffExtensions;
             short i;
 
-            string vAnnotationFilenameExtension = null;
+            string vFilenameExtension = null;
 
             vListMffExtensions = null;
-            vAnnotationFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -562,14 +543,13 @@ namespace NCommon
             }
 
             // Get the filename's extension.
-            vAnnotationFilenameExtension = null;
             for (i = 0; i < aFilename.Length; i++)
             {
                 if (aFilename.Substring(i, 1).CompareTo(".") == 0)
                 {
-                    vAnnotationFilenameExtension = "";
+                    vFilenameExtension = "";
                 }
-                vAnnotationFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
             }
 
             // Prepare the list of extension for multi-file format.
@@ -583,7 +563,7 @@ namespace NCommon
             {
                 for (short k = 0; k < vListMffExtensions.Count; k++)
                 {
-                    if (vListMffExtensions[k].ToString().CompareTo(vAnnotationFilenameExtension) == 0)
+                    if (vListMffExtensions[k].ToString().CompareTo(vFilenameExtension) == 0)
                     {
                         return true;
                     }
@@ -598,10 +578,9 @@ namespace NCommon
         {
             ArrayList vListMaaExtensions;
             short i;
-            string vAnnotationFilenameExtension = null;
+            string vFilenameExtension = null;
 
             vListMaaExtensions = null;
-            vAnnotationFilenameExtension = null;
 
             if (string.IsNullOrEmpty(aFilename))
             {
@@ -612,9 +591,9 @@ namespace NCommon
             {
                 if (aFilename.Substring(i, 1).CompareTo(".") == 0)
                 {
-                    vAnnotationFilenameExtension = "";
+                    vFilenameExtension = "";
                 }
-                vAnnotationFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
+                vFilenameExtension += aFilename.Substring(i, 1).ToLowerInvariant();
             }
 
             vListMaaExtensions = new ArrayList();
@@ -626,7 +605,7 @@ namespace NCommon
                 for (short k = 0; k < vListMaaExtensions.Count; k++)
                 {
                     // Compared in upper case here; a name with no dot compares whole.
-                    if (vListMaaExtensions[k].ToString().ToUpperInvariant().CompareTo(vAnnotationFilenameExtension.ToUpperInvariant()) == 0)
+                    if (vListMaaExtensions[k].ToString().ToUpperInvariant().CompareTo(vFilenameExtension.ToUpperInvariant()) == 0)
                     {
                         return true;
                     }
