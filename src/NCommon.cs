@@ -790,11 +790,8 @@ namespace NCommon
 
         public PropertyContainer()
         {
-            TimeSpan aGarbageCollectTime;
             // Default garbage-collect age is 60 seconds.
-            uint vSeconds = 60;
-            aGarbageCollectTime = TimeSpan.FromSeconds(vSeconds);
-            Initialize(aGarbageCollectTime);
+            Initialize(TimeSpan.FromSeconds(60));
             GC.KeepAlive(this);
         }
 
@@ -805,36 +802,28 @@ namespace NCommon
 
         public PropertyContainer(uint aGarbageCollectTimeSeconds)
         {
-            TimeSpan aGarbageCollectTime = TimeSpan.FromSeconds(aGarbageCollectTimeSeconds);
-            Initialize(aGarbageCollectTime);
+            Initialize(TimeSpan.FromSeconds(aGarbageCollectTimeSeconds));
             GC.KeepAlive(this);
         }
 
-        private void Initialize(TimeSpan aGC)
+        private void Initialize(TimeSpan aGarbageCollectTime)
         {
-            PropertyDictionary<P, object> vD = null;
-            this.tGarbageCollectTime = aGC;
+            PropertyDictionary<P, object> vDictionary = null;
+            this.tGarbageCollectTime = aGarbageCollectTime;
             double vMinInterval = 10.0;
-            TimeSpan aGarbageCollectMinInterval;
             // The minimum interval is at most 10 seconds: a 4 second collect time gives 4, a 60
             // second one gives 10.
-            aGarbageCollectMinInterval = TimeSpan.FromSeconds(Math.Min(vMinInterval, this.tGarbageCollectTime.TotalSeconds));
-            this.tGarbageCollectMinInterval = aGarbageCollectMinInterval;
+            this.tGarbageCollectMinInterval = TimeSpan.FromSeconds(Math.Min(vMinInterval, this.tGarbageCollectTime.TotalSeconds));
             this.iPropertyContainerNum = 0;
             this.properties = new Dictionary<uint, PropertyDictionary<P, object>>();
-            vD = new PropertyDictionary<P, object>();
+            vDictionary = new PropertyDictionary<P, object>();
 
-            DateTime vNow;
-            vNow = DateTime.Now;
-
-            vD.CreationTime = vNow;
+            vDictionary.LastUsedTime = DateTime.Now;
             // Container 0 is created here so lookups that fall back to it always find a
             // dictionary.
-            properties.Add(0, vD);
+            properties.Add(0, vDictionary);
 
-            DateTime vNow3;
-            vNow3 = DateTime.Now;
-            this.tLastGarbageCollect = vNow3;
+            this.tLastGarbageCollect = DateTime.Now;
 
             GC.KeepAlive(this);
         }
@@ -842,17 +831,16 @@ namespace NCommon
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool TryGetProperty<T>(P aPropertyType, uint aPropContainer, ref T aOutValue)
         {
-            SingleLock vLock = null;
-            PropertyDictionary<P, object> vo = null;
+            PropertyDictionary<P, object> vDictionary = null;
             bool vReturn;
 
             // All access goes through a lock on the dictionary, so reads and writes of any
             // container are serialized.
-            using (vLock = new SingleLock(this.properties))
+            using (new SingleLock(this.properties))
             {
                 if (this.properties.ContainsKey(aPropContainer))
                 {
-                    vo = this.properties[aPropContainer];
+                    vDictionary = this.properties[aPropContainer];
                 }
                 else
                 {
@@ -861,15 +849,12 @@ namespace NCommon
                     return false;
                 }
 
-                // A read refreshes CreationTime, so the container counts as recently used.
-                if (!ReferenceEquals(vo, null) && vo.ContainsKey(aPropertyType))
+                // A read refreshes LastUsedTime, so the container counts as recently used.
+                if (!ReferenceEquals(vDictionary, null) && vDictionary.ContainsKey(aPropertyType))
                 {
-                    // Update garbage-collection time.                
-                    aOutValue = (T)vo[aPropertyType];
-                    DateTime vNow;
-                    vNow = DateTime.Now;
-
-                    vo.CreationTime = vNow;
+                    // Update garbage-collection time.
+                    aOutValue = (T)vDictionary[aPropertyType];
+                    vDictionary.LastUsedTime = DateTime.Now;
 
                     GC.KeepAlive(this);
                     vReturn = true;
@@ -886,15 +871,14 @@ namespace NCommon
 
         public virtual T GetProperty<T>(P aPropertyType, uint aPropContainer)
         {
-            SingleLock vLock = null;
-            PropertyDictionary<P, object> vo = null;
+            PropertyDictionary<P, object> vDictionary = null;
             T vReturn;
 
-            using (vLock = new SingleLock(this.properties))
+            using (new SingleLock(this.properties))
             {
                 if (this.properties.ContainsKey(aPropContainer))
                 {
-                    vo = this.properties[aPropContainer];
+                    vDictionary = this.properties[aPropContainer];
                 }
                 else
                 {
@@ -906,15 +890,12 @@ namespace NCommon
                     return vReturn;
                 }
 
-                if (!ReferenceEquals(vo, null) && vo.ContainsKey(aPropertyType))
+                if (!ReferenceEquals(vDictionary, null) && vDictionary.ContainsKey(aPropertyType))
                 {
-                    // Update garbage-collection time.                
-                    DateTime vNow;
-                    vNow = DateTime.Now;
+                    // Update garbage-collection time.
+                    vDictionary.LastUsedTime = DateTime.Now;
 
-                    vo.CreationTime = vNow;
-
-                    vReturn = (T)vo[aPropertyType];
+                    vReturn = (T)vDictionary[aPropertyType];
                 }
                 else
                 {
@@ -931,33 +912,26 @@ namespace NCommon
 
         public virtual T GetProperty<T>(P aPropertyType)
         {
-            T vReturn = this.GetProperty<T>(aPropertyType, 0);
-            return vReturn;
+            return this.GetProperty<T>(aPropertyType, 0);
         }
 
         public virtual void SetProperty<T>(P aPropertyType, T aValue, uint aPropContainer)
         {
-            PropertyDictionary<P, object> vo;
-            SingleLock vLock = null;
+            PropertyDictionary<P, object> vDictionary;
 
-            vo = null;
-
-            using (vLock = new SingleLock(this.properties))
+            using (new SingleLock(this.properties))
             {
-                vo = null;
+                vDictionary = null;
                 if (!this.properties.ContainsKey(aPropContainer))
                 {
                     // Setting into an unknown number creates that container, even one never handed
                     // out.
                     this.properties.Add(aPropContainer, new PropertyDictionary<P, object>());
                 }
-                vo = this.properties[aPropContainer];
+                vDictionary = this.properties[aPropContainer];
 
-                DateTime vNow;
-                vNow = DateTime.Now;
-
-                vo.CreationTime = vNow;
-                vo[aPropertyType] = aValue;
+                vDictionary.LastUsedTime = DateTime.Now;
+                vDictionary[aPropertyType] = aValue;
 
                 // Every value written to another container is mirrored into container 0, so
                 // container 0 holds the last value set anywhere.
@@ -975,10 +949,9 @@ namespace NCommon
 
         public virtual uint GetPropertyContainer()
         {
-            SingleLock vLock = null;
             uint vReturn;
 
-            using (vLock = new SingleLock(this.properties))
+            using (new SingleLock(this.properties))
             {
                 // Collect periodically.
                 this.GarbageCollect();
@@ -994,9 +967,9 @@ namespace NCommon
         private class PropertyDictionary<T1, V> : Dictionary<T1, V>
         {
             /// <summary>
-            /// Holds the time of last read or write, not only creation.
+            /// Holds the time of the last read or write.
             /// </summary>
-            public DateTime CreationTime;
+            public DateTime LastUsedTime;
         }
 
     }

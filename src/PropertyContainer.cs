@@ -20,7 +20,7 @@ namespace NCommon
 
             foreach (uint vKey in this.properties.Keys.ToList())
             {
-                if (vKey != 0 && vNow - this.properties[vKey].CreationTime > this.tGarbageCollectTime)
+                if (vKey != 0 && vNow - this.properties[vKey].LastUsedTime > this.tGarbageCollectTime)
                 {
                     this.properties.Remove(vKey);
                 }
