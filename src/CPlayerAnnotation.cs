@@ -85,9 +85,7 @@ namespace NCommon
         public override int GetHashCode()
         {
             // The hash is the short id widened to int, consistent with id-only equality.
-            int vReturn;
-            vReturn = this.iId;
-            return vReturn;
+            return this.iId;
         }
 
         // Helper to unpack IAnnotation and IAnnotationWithForms pointer.

@@ -452,7 +452,7 @@ namespace NCommon
     /// The callback may set aCancelGraphGeneration to true through the ref parameter to ask that
     /// graph generation stop.
     /// </summary>
-    public delegate void GraphCallBack(TError aError, short aId, short[] m_pData, CAnnotationGraphInfo aGraphInfo, CAnnotationGraphInfo aGraphPart, ref bool aCancelGraphGeneration);
+    public delegate void GraphCallBack(TError aError, short aId, short[] aData, CAnnotationGraphInfo aGraphInfo, CAnnotationGraphInfo aGraphPart, ref bool aCancelGraphGeneration);
 
     public delegate void ZipCallBack(TError aError);
 

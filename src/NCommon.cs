@@ -1,5 +1,3 @@
-// file "NCommon.cs"
-
 #define TRACE
 #define DEBUG
 #define WINFORMS
@@ -87,9 +85,7 @@ namespace NCommon
 
         public override int GetHashCode()
         {
-            int vReturn;
-            vReturn = this.iId;
-            return vReturn;
+            return this.iId;
         }
 
         public virtual short iId
@@ -114,8 +110,7 @@ namespace NCommon
         public bool MatchId<T>(T a) where T : IAnnotationWithId
         {
             // The short iId is widened to int for the comparison with the stored id.
-            bool vReturn = a.iId == this._id ? true : false;
-            return vReturn;
+            return a.iId == this._id;
         }
 
         private int _id;
